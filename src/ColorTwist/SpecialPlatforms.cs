@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace ColorTwist
+{
+	/// <summary>
+	/// Empty class with no members.
+	/// </summary>
+	class SpecialPlatforms
+	{
+	}
+}

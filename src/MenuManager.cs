@@ -1,0 +1,10 @@
+using LorvaTor;
+using Sirenix.OdinInspector;
+using UnityEngine;
+
+/// <summary>
+/// Empty subclass of the base menu manager.
+/// </summary>
+public class MenuManager : MenuManagerBase 
+{
+}

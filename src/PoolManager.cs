@@ -1,0 +1,9 @@
+using LorvaTor;
+using UnityEngine;
+
+/// <summary>
+/// Empty subclass of the base pool manager.
+/// </summary>
+public class PoolManager : PoolManagerBase
+{
+}
