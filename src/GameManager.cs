@@ -9,4 +9,35 @@ public class GameManager : GameManagerBase
 {
     [ReadOnly]
     public bool IsStartGameImmediately;
+
+    public override void OnGame_Start()
+    {
+        base.OnGame_Start();
+        ColorTwist._GameManager.Instance.StartGame();
+    }
+
+    /// <summary>
+    /// Brings back the ball that PlayerBall.Kill hid.
+    /// </summary>
+    public override void OnGame_Continue()
+    {
+        base.OnGame_Continue();
+        ColorTwist._GameManager.Instance.Player.ShowPlayer();
+        ColorTwist._GameManager.Instance.Player.ResumePlayer();
+    }
+
+    public override void OnGame_OnGamePreOver()
+    {
+        base.OnGame_OnGamePreOver();
+        MenuManager.OpenMenuScreen("Screen_Continue2");
+    }
+
+    /// <summary>
+    /// The screen opens after the listeners, so it shows the score they settled.
+    /// </summary>
+    public override void OnGame_OnGameOver()
+    {
+        base.OnGame_OnGameOver();
+        MenuManager.OpenMenuScreen("Screen_GameOver");
+    }
 }

@@ -7,6 +7,14 @@ public class Screen_Welcome : MenuScreenBase
 {
     public bool OpenOnStart = true;
 
+    private void Start()
+    {
+        if (OpenOnStart)
+        {
+            Open();
+        }
+    }
+
     /// <summary>
     /// Does not call the base Open. It makes the screen fully visible at once, with no open
     /// animation.

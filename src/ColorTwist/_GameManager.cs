@@ -247,6 +247,7 @@ namespace ColorTwist {
 			}
 
 			SignalProvider.OnGameOver.AddListener(this.OnGameOver);
+			SignalProvider.OnGameOverRevive.AddListener(GameManager.OnGame_OnGamePreOver);
 
 			m_Instance = FindObjectOfType<_GameManager>();
 			_preStepMinTemp = kPreStepBaseMin;
@@ -352,7 +353,7 @@ namespace ColorTwist {
 			_InputManager.Instance.IsInputEnabled = false;
 			// Every tween is killed except those with ids "Fly1" and "Fly2".
 			DOTween.KillAll(false, "Fly1", "Fly2");
-			Singleton<LifeCycleManager>.Instance.OnGame_OnGameOver();
+			GameManager.OnGame_OnGameOver();
 		}
 
 		public Platform GetNextRotatablePlatform() {

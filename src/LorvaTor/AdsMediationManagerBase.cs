@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using Sirenix.OdinInspector;
+using Sirenix.Utilities;
 
 //DOCU: https://github.com/heyzap/heyzap-unity-mediation-sdk/wiki/Heyzap-Mediation-Unity-SDK
 

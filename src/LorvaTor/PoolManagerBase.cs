@@ -1,0 +1,6 @@
+namespace LorvaTor
+{
+	public class PoolManagerBase : LifeCycleAttacher
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace LorvaTor
+{
+	public class SocialManagerBase : LifeCycleAttacher
+	{
+	}
+}
