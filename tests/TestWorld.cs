@@ -16,8 +16,13 @@ using Xunit;
 /// </summary>
 public static class TestWorld
 {
+	/// <summary>What the game printed since the last Fresh (its Debug lines, URLs opened, ...).</summary>
+	public static StringWriter Log { get; private set; }
+
 	public static void Fresh()
 	{
+		Log = new StringWriter();
+		Console.SetOut(Log);
 		Host.Reset();
 		Host.IsEditor = false;
 		Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "ColorTwistTests", Guid.NewGuid().ToString("N"));
