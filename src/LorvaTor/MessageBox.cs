@@ -159,14 +159,15 @@ namespace LorvaTor
         }
 
         /// <summary>
-        /// The object is activated first because a coroutine cannot start on an inactive
-        /// GameObject.
+        /// The object is activated first, so its references are set on the first open. The
+        /// coroutine runs on the menu manager, which stays active, so a queued open is not stopped
+        /// when OnScreenCloseEnd hides this object.
         /// </summary>
         public void Open(string i_Message, MessageBoxConfig i_MessageBoxConfig)
         {
             gameObject.SetActive(true);
 
-            StartCoroutine(OpenCoroutine(i_Message, i_MessageBoxConfig));
+            MenuManager.StartCoroutine(OpenCoroutine(i_Message, i_MessageBoxConfig));
         }
 
         /// <summary>
@@ -181,6 +182,7 @@ namespace LorvaTor
             }
 
             m_IsAvailable = false;
+            gameObject.SetActive(true);
             MessageText.text = i_Message;
             CurrentMessageBoxConfig = i_MessageBoxConfig;
 
