@@ -133,6 +133,8 @@ public static class MainScene
 		_GameManager gameManager = game.GetComponent<_GameManager>();
 		gameManager.levelManager = game.GetComponent<LevelManager>();
 		Set(gameManager, "TurnPointSample", turnPoint);
+		// Turn points sit at the ball's height above the platforms, so steering to one keeps the ball on the track.
+		Set(gameManager, "TurnPointPlatformOffset", 0.75f);
 		gameManager.BlankPlatform = Platform<Platform>("BlankPlatform", 0).gameObject;
 		Set(gameManager, "PlatformsParent", Make("Platforms", game.transform).transform);
 		Set(gameManager, "PlatformsTrashParent", Make("PlatformsTrash", game.transform).transform);
@@ -153,6 +155,8 @@ public static class MainScene
 		GameObject ball = Root("Player", typeof(Rigidbody), typeof(SphereCollider), typeof(PlayerBall));
 		ball.transform.position = new Vector3(0f, 0.75f, 0f);
 		ball.GetComponent<SphereCollider>().isTrigger = true;
+		// The ball rests on the unit platforms: PlayerBall.PlatformOffset (0.75) is half a platform plus its radius.
+		ball.GetComponent<SphereCollider>().radius = 0.25f;
 		PlayerBall player = ball.GetComponent<PlayerBall>();
 		player.enabled = false;
 		gameManager.levelManager.enabled = false;

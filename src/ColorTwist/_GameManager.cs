@@ -240,7 +240,7 @@ namespace ColorTwist {
 
 			// After this many failed first attempts, both tutorial flags are cleared so the
 			// tutorials show again, and the count starts over.
-			if (s_FirstAttemptFailedCounter == ShowTutorialIfFailedFirstCubeXtimes) {
+			if (s_FirstAttemptFailedCounter >= ShowTutorialIfFailedFirstCubeXtimes) {
 				StorageManager.StorageData.IsColorCubeTutorialActivated = false;
 				StorageManager.StorageData.IsPowerUpCubeTutorialActivated = false;
 				s_FirstAttemptFailedCounter = 0;
