@@ -6,11 +6,8 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-	public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
-	/// <summary>Listener list shared by the event forms; Invoke calls the listeners present when it starts.</summary>
+	/// <summary>Listener list of the event; Invoke calls the listeners present when it starts.</summary>
 	[Serializable]
 	public abstract class UnityEventBase<TAction> where TAction : Delegate
 	{
@@ -26,29 +23,5 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase<UnityAction>
 	{
 		public void Invoke() { foreach (UnityAction call in Calls) call(); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0> : UnityEventBase<UnityAction<T0>>
-	{
-		public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in Calls) call(arg0); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1> : UnityEventBase<UnityAction<T0, T1>>
-	{
-		public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> call in Calls) call(arg0, arg1); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1, T2> : UnityEventBase<UnityAction<T0, T1, T2>>
-	{
-		public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (UnityAction<T0, T1, T2> call in Calls) call(arg0, arg1, arg2); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1, T2, T3> : UnityEventBase<UnityAction<T0, T1, T2, T3>>
-	{
-		public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3) { foreach (UnityAction<T0, T1, T2, T3> call in Calls) call(arg0, arg1, arg2, arg3); }
 	}
 }
