@@ -55,10 +55,10 @@ namespace DG.Tweening
 			return Add(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t);
 		}
 
-		/// <summary>Kills the tweens whose target or id is targetOrId; complete first sends them to their end.</summary>
-		public static int Kill(object targetOrId, bool complete = false)
+		/// <summary>Kills the tweens whose target or id is targetOrId.</summary>
+		public static int Kill(object targetOrId)
 		{
-			return killWhere(tween => Equals(tween.m_Target, targetOrId) || Equals(tween.m_Id, targetOrId), complete);
+			return killWhere(tween => Equals(tween.m_Target, targetOrId) || Equals(tween.m_Id, targetOrId), false);
 		}
 
 		public static int KillAll(bool complete, params object[] idsOrTargetsToExclude)
@@ -69,11 +69,6 @@ namespace DG.Tweening
 		public static int PauseAll()
 		{
 			return SetPaused(tween => true, true);
-		}
-
-		public static int PlayAll()
-		{
-			return SetPaused(tween => true, false);
 		}
 
 		internal static int SetPaused(Func<Tween, bool> i_Match, bool i_IsPaused)
@@ -126,10 +121,10 @@ namespace DG.Tweening
 
 	public static class DOVirtual
 	{
-		/// <summary>Calls the callback after the delay, on unscaled time unless ignoreTimeScale is false.</summary>
-		public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
+		/// <summary>Calls the callback after the delay, on unscaled time.</summary>
+		public static Tween DelayedCall(float delay, TweenCallback callback)
 		{
-			return DOTween.Add(new Tweener(delay, null, null)).OnComplete(callback).SetUpdate(ignoreTimeScale);
+			return DOTween.Add(new Tweener(delay, null, null)).OnComplete(callback).SetUpdate(true);
 		}
 	}
 }

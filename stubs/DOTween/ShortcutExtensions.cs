@@ -52,9 +52,9 @@ namespace DG.Tweening
 			})).SetTarget(target).SetEase(Ease.Linear);
 		}
 
-		public static int DOKill(this Component target, bool complete = false)
+		public static int DOKill(this Component target)
 		{
-			return DOTween.Kill(target, complete);
+			return DOTween.Kill(target);
 		}
 
 		public static int DOPause(this Component target)

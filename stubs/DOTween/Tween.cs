@@ -10,7 +10,7 @@ namespace DG.Tweening
 
 	public delegate void DOSetter<in T>(T pNewValue);
 
-	public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+	public enum LogBehaviour { }
 
 	/// <summary>After Unset and Linear the eases come in threes (In, Out, InOut) per curve family.</summary>
 	public enum Ease

@@ -6,10 +6,7 @@ namespace Unity.Notifications.Android
 {
 	public enum Importance
 	{
-		None,
-		Low,
-		Default,
-		High
+		Default
 	}
 
 	public class AndroidNotificationChannel

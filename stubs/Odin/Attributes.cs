@@ -3,9 +3,9 @@ using System;
 
 namespace Sirenix.OdinInspector
 {
-	public enum InlineEditorModes { GUIOnly, GUIAndHeader, GUIAndPreview, SmallPreview, LargePreview, FullEditor }
+	public enum InlineEditorModes { GUIOnly }
 
-	public enum InlineEditorObjectFieldModes { Boxed, Foldout, Hidden, CompletelyHidden }
+	public enum InlineEditorObjectFieldModes { Boxed }
 
 	public class ShowInInspectorAttribute : Attribute { }
 

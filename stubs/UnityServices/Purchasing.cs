@@ -3,9 +3,6 @@ namespace UnityEngine.Purchasing
 {
 	public enum PurchaseFailureReason
 	{
-		UserCancelled,
-		PaymentDeclined,
-		Unknown
 	}
 
 	public class ProductDefinition

@@ -44,7 +44,7 @@ namespace UnityEngine
 		/// <summary>The engine's stand-in classes keep all their state as serialized, as Unity's native parts do.</summary>
 		private static bool IsEngineType(Type t) => t.Assembly == typeof(Object).Assembly && t.Namespace != null && t.Namespace.StartsWith("UnityEngine");
 
-		internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			if (original is ScriptableObject so)
@@ -63,14 +63,12 @@ namespace UnityEngine
 					CopyFields(c, pair.Value, map);
 			root.name = source.name + "(Clone)";
 			Transform t = root.m_Transform;
-			if (parent != null)
-				t.SetParentRaw(parent);
 			if (position.HasValue)
 			{
 				t.position = position.Value;
 				t.rotation = rotation.Value;
 			}
-			else if (parent == null || worldSpace)
+			else
 			{
 				t.position = source.m_Transform.position;
 				t.rotation = source.m_Transform.rotation;

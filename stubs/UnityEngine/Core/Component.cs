@@ -1,6 +1,4 @@
 // Stand-in for Unity's UnityEngine.Component and Behaviour (not Unity's code): a part of a GameObject, forwarding lookups to it.
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -17,11 +15,7 @@ namespace UnityEngine
 			set { m_GameObject.tag = value; }
 		}
 
-		public bool CompareTag(string tag) => m_GameObject.tag == tag;
-
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-
-		public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
 
 		public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
 

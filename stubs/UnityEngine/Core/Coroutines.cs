@@ -40,7 +40,5 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal System.Threading.Tasks.Task m_Task;
-
-		public bool isDone => m_Task == null || m_Task.IsCompleted;
 	}
 }

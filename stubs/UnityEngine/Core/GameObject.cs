@@ -15,8 +15,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, true, typeof(Transform)) { }
 
 		public GameObject(string name, params Type[] components) : this(name, true, Array.IndexOf(components, typeof(RectTransform)) >= 0 ? typeof(RectTransform) : typeof(Transform))
@@ -51,8 +49,6 @@ namespace UnityEngine
 			m_ActiveSelf = value;
 			EngineLoop.Refresh(this);
 		}
-
-		public bool CompareTag(string tag) => this.tag == tag;
 
 		public static GameObject FindWithTag(string tag)
 		{

@@ -22,12 +22,6 @@ namespace UnityEngine
 			return EngineLoop.StartCoroutine(this, routine);
 		}
 
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-				EngineLoop.StopCoroutine(routine);
-		}
-
 		public void StopAllCoroutines() => EngineLoop.StopCoroutines(this);
 
 		public void Invoke(string methodName, float time) => EngineLoop.s_Invokes.Add(new EngineLoop.Invocation { m_Target = this, m_Method = methodName, m_At = Time.s_Time + time });

@@ -33,15 +33,10 @@ namespace UnityEngine
 
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null, null);
+		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null);
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-			(T)Cloner.Clone(original, null, false, position, rotation);
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
-
-		public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object =>
-			(T)Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
+			(T)Cloner.Clone(original, position, rotation);
 
 		/// <summary>Destroys after the current phase of the frame, or after t seconds of game time.</summary>
 		public static void Destroy(Object obj, float t = 0f)

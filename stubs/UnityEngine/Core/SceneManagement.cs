@@ -4,20 +4,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public int buildIndex { get; internal set; }
-
-		public string name { get; internal set; }
-	}
-
 	public static class SceneManager
 	{
 		internal static readonly Dictionary<int, KeyValuePair<string, Action>> s_Scenes = new Dictionary<int, KeyValuePair<string, Action>>();
 		private static int s_Pending = -1;
-		private static Scene s_Active = new Scene { buildIndex = -1, name = "" };
-
-		public static Scene GetActiveScene() => s_Active;
 
 		public static void LoadScene(int sceneBuildIndex)
 		{
@@ -45,14 +35,12 @@ namespace UnityEngine.SceneManagement
 			int index = s_Pending;
 			s_Pending = -1;
 			EngineLoop.DestroyRoots(false);
-			s_Active = new Scene { buildIndex = index, name = s_Scenes[index].Key };
 			s_Scenes[index].Value();
 		}
 
 		internal static void Reset()
 		{
 			s_Pending = -1;
-			s_Active = new Scene { buildIndex = -1, name = "" };
 		}
 	}
 }

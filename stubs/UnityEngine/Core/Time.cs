@@ -18,8 +18,6 @@ namespace UnityEngine
 
 		public static float unscaledDeltaTime { get; private set; }
 
-		public static float time => (float)(s_InFixed ? s_FixedTime : s_Time);
-
 		public static float unscaledTime => (float)s_UnscaledTime;
 
 		public static float realtimeSinceStartup => (float)s_UnscaledTime;

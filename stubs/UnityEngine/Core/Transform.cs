@@ -62,11 +62,7 @@ namespace UnityEngine
 
 		public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
-		public Vector3 forward => rotation * Vector3.forward;
-
 		public Vector3 right => rotation * Vector3.right;
-
-		public Vector3 up => rotation * Vector3.up;
 
 		public Transform parent
 		{
@@ -151,13 +147,9 @@ namespace UnityEngine
 				rotation = Quaternion.LookRotation(dir, worldUp);
 		}
 
-		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+		public void Rotate(Vector3 eulers)
 		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self)
-				m_LocalRotation = m_LocalRotation * q;
-			else
-				rotation = q * rotation;
+			m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
 		}
 
 		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
@@ -168,9 +160,9 @@ namespace UnityEngine
 				rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 		}
 
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+		public void Translate(Vector3 translation)
 		{
-			position += relativeTo == Space.Self ? rotation * translation : translation;
+			position += rotation * translation;
 		}
 
 		internal RectTransform BecomeRect()

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public static int StringToHash(string name) => name.GetHashCode();
 
 		public void SetBool(string name, bool value) { m_Parameters[StringToHash(name)] = value; }
-		public bool GetBool(string name) => m_Parameters.TryGetValue(StringToHash(name), out object v) && (bool)v;
 		public void SetFloat(int id, float value) { m_Parameters[id] = value; }
 		public float GetFloat(int id) => m_Parameters.TryGetValue(id, out object v) ? (float)v : 0f;
 	}
