@@ -27,11 +27,15 @@ public static class Program
 			{
 				case "":
 					break;
-				case "wait":
-					Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+				case "wait" when float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
+					Host.Run(seconds);
 					break;
-				case "tap":
-					Host.Tap(xy.Length == 2 ? float.Parse(xy[0], CultureInfo.InvariantCulture) : 540, xy.Length == 2 ? float.Parse(xy[1], CultureInfo.InvariantCulture) : 960);
+				case "tap" when xy.Length == 0:
+					Host.Tap(540, 960);
+					break;
+				case "tap" when xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+					&& float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y):
+					Host.Tap(x, y);
 					break;
 				case "click":
 					if (!Host.Click(arg))
@@ -39,13 +43,14 @@ public static class Program
 						Console.WriteLine("No active button named " + arg);
 					}
 					break;
-				case "key":
-					Host.PressKey(Enum.Parse<KeyCode>(arg));
+				case "key" when Enum.TryParse(arg, out KeyCode key):
+					Host.PressKey(key);
 					break;
 				case "show":
 					Host.ActiveTexts().ForEach(Console.WriteLine);
 					break;
 				default:
+					// An unknown command, or a known one with a mistyped argument.
 					Console.WriteLine("Commands: wait SECONDS, tap [X Y], click NAME, key KEYCODE, show, quit");
 					break;
 			}

@@ -3,7 +3,7 @@ using Sirenix.OdinInspector;
 using UnityEngine;
 
 /// <summary>
-/// Adds one flag to the base manager.
+/// Adds one flag to the base manager and joins the game loop's events to the run and its screens.
 /// </summary>
 public class GameManager : GameManagerBase
 {
