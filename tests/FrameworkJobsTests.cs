@@ -204,7 +204,7 @@ public class FrameworkJobsTests
 	}
 
 	[Fact]
-	public void F4_Audio_setters_and_trigger_follow_their_variables()
+	public void Audio_setters_map_their_variables_through_curve_and_decibels_and_the_trigger_plays_only_below_its_threshold()
 	{
 		TestWorld.Fresh();
 		AudioMixer mixer = new AudioMixer();
@@ -244,7 +244,7 @@ public class FrameworkJobsTests
 	}
 
 	[Fact]
-	public void F4_Health_mover_and_localized_string()
+	public void Health_loses_a_dealer_hit_once_mover_moves_at_its_rate_and_localized_string_follows_the_language()
 	{
 		TestWorld.Fresh();
 		FloatVariable hp = Asset<FloatVariable>(v => v.SetValue(3f));
@@ -327,7 +327,7 @@ public class FrameworkJobsTests
 	}
 
 	[Fact]
-	public void F6_FlyByTween_slides_in_from_its_side_and_out()
+	public void FlyByTween_starts_off_screen_on_its_side_rests_at_its_place_and_flies_out()
 	{
 		TestWorld.Fresh();
 		GameObject panel = new GameObject("Panel");
@@ -394,7 +394,7 @@ public class FrameworkJobsTests
 	}
 
 	[Fact]
-	public void F6_HUD_and_texts_show_the_game_data()
+	public void HUD_texts_follow_game_start_and_diamond_updates_and_floating_text_rises_then_goes()
 	{
 		TestWorld.MainScene();
 		HUDManager hud = Managers.Instance.Global.HUD;
@@ -433,7 +433,7 @@ public class FrameworkJobsTests
 	}
 
 	[Fact]
-	public void F6_DontDestoryOnLoad_keeps_the_first_copy_only()
+	public void DontDestoryOnLoad_keeps_the_first_copy_only()
 	{
 		TestWorld.MainScene();
 		GameObject first = new GameObject("Kept", typeof(DontDestoryOnLoad));

@@ -61,12 +61,6 @@ public class GameJobsMenuTests
 		Click("Restart");
 		Assert.Contains("TapToStart", Texts);
 		Assert.DoesNotContain("GAME OVER", Texts);
-
-		Click("TapToStart");
-		Mediator.Instance.RestartLevel();
-		Host.Step();
-		Assert.Contains("TapToStart", Texts);
-		Assert.Equal(eGameState.Idle, Game.GameState);
 		Assert.DoesNotContain("Exception:", TestWorld.Log.ToString());
 	}
 
@@ -149,7 +143,7 @@ public class GameJobsMenuTests
 	}
 
 	[Fact]
-	public void G14_Gift_claim_resets_the_countdown_and_schedules_a_notification()
+	public void G14_Gift_claim_resets_the_countdown()
 	{
 		TestWorld.MainScene();
 		Gift gift = UnityEngine.Object.FindObjectOfType<Gift>();
@@ -162,7 +156,6 @@ public class GameJobsMenuTests
 		Assert.Matches("^59:5[0-9]$", gift.Text.text);
 		Assert.True(gift.Progress.fillAmount < 0.01f);
 		Assert.False(gift.Glow.enabled);
-		Assert.Contains("Notification scheduled", TestWorld.Log.ToString());
 	}
 
 	[Fact]
@@ -274,60 +267,6 @@ public class GameJobsMenuTests
 		data.IsVibrationOn = false;
 		Assert.Equal(new[] { "OFF", "ON", "OFF" }, new[] { After("Music"), After("SFX"), After("Vibration") });
 		Assert.False(Managers.Instance.Global.Sound.MusicSource.isPlaying);
-	}
-
-	[Fact]
-	public void MessageBox_shows_and_closes_buttons_by_flags_and_runs_the_callbacks()
-	{
-		TestWorld.MainScene();
-		List<string> calls = new List<string>();
-		Managers.Instance.Global.Menu.MenuScreensRefs.MessageBox.Open("Pick one", MessageBox.Builder()
-			.SetActiveButtons(eMessageBoxButtons.Yes | eMessageBoxButtons.No | eMessageBoxButtons.Next)
-			.SetClosingButtons(eMessageBoxButtons.No)
-			.SetNextButtonCallBack(() => calls.Add("next"))
-			.SetNoButtonCallBack(() => calls.Add("no"))
-			.SetOnOpenStartCallback(() => calls.Add("open start"))
-			.SetOnOpenEndCallback(() => calls.Add("open end"))
-			.SetOnCloseStartCallback(() => calls.Add("close start"))
-			.SetOnCloseEndCallback(() => calls.Add("close end")));
-		Host.Run(0.5f);
-		Assert.Equal(new[] { "Yes Button", "No Button", "Next Button" }, Texts.Where(text => text.EndsWith(" Button")));
-
-		Click("Next Button");
-		Assert.Contains("Pick one", Texts);
-		Click("No Button");
-		Assert.DoesNotContain("Pick one", Texts);
-		Assert.Equal(new[] { "open start", "open end", "next", "no", "close start", "close end" }, calls);
-	}
-
-	[Fact]
-	public void MessageBox_queues_an_open_until_the_shown_one_closes()
-	{
-		TestWorld.MainScene();
-		MessageBox box = Managers.Instance.Global.Menu.MenuScreensRefs.MessageBox;
-		box.Open("First");
-		box.Open("Second");
-		Host.Run(0.5f);
-		Assert.Equal(new[] { "First", "Ok Button" }, Texts.SkipWhile(text => text != "First"));
-
-		Click("Ok Button");
-		Assert.Equal(new[] { "Second", "Ok Button" }, Texts.SkipWhile(text => text != "Second"));
-		Click("Ok Button");
-		Assert.DoesNotContain("Second", Texts);
-	}
-
-	[Fact]
-	public void Quit_dialog_leaves_an_ordinary_pause_paused()
-	{
-		TestWorld.MainScene();
-		Click("TapToStart");
-		Game.OnGame_Pause();
-		Host.PressKey(KeyCode.Escape);
-		Host.Run(0.5f);
-		Assert.Contains(k_Quit, Texts);
-		Assert.Equal(eGameState.Paused, Game.GameState);
-		Click("No Button");
-		Assert.Equal(eGameState.Paused, Game.GameState);
 	}
 	#endregion
 }

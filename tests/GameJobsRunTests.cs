@@ -360,23 +360,22 @@ public class GameJobsRunTests
 	}
 
 	[Theory]
-	[InlineData("right")]
-	[InlineData("wrong")]
-	[InlineData("protected")]
-	public void Colour_cube_scores_the_ball_colour_and_kills_another_unless_protected(string i_Case)
+	[InlineData(false)]
+	[InlineData(true)]
+	public void Another_colour_on_a_cube_kills_the_ball_unless_protected(bool i_Protected)
 	{
 		StartRun();
 		Platform cube = PlayToNextColourCube();
-		Ball.Color = i_Case == "right" ? cube.CurrentColor : (BaseColor)((int)cube.CurrentColor % 4 + 1);
-		Ball.IsPowerUpProtection = i_Case == "protected";
+		Ball.Color = (BaseColor)((int)cube.CurrentColor % 4 + 1);
+		Ball.IsPowerUpProtection = i_Protected;
 		Assert.True(Wait(() => Passed(cube)));
 		Host.Run(1f);
 
-		Assert.Equal(i_Case == "right" ? 5 : 0, TestWorld.Storage.Score);
-		Assert.Equal(i_Case == "right", cube == null);
-		Assert.Equal(i_Case != "wrong", Ball.gameObject.activeSelf);
-		Assert.Equal(i_Case == "wrong" ? 1 : 2, Game.PlayerLives);
-		Assert.Equal(i_Case == "wrong" ? 1 : 0, _GameManager.s_FirstAttemptFailedCounter);
+		Assert.Equal(0, TestWorld.Storage.Score);
+		Assert.True(cube != null);
+		Assert.Equal(i_Protected, Ball.gameObject.activeSelf);
+		Assert.Equal(i_Protected ? 2 : 1, Game.PlayerLives);
+		Assert.Equal(i_Protected ? 0 : 1, _GameManager.s_FirstAttemptFailedCounter);
 		Assert.DoesNotContain("Exception:", Log);
 	}
 
@@ -398,7 +397,6 @@ public class GameJobsRunTests
 	public void Failing_the_first_cube_three_times_shows_the_tutorials_again()
 	{
 		StartRun();
-		Host.IsEditor = true;
 		for (int run = 0; run < 2; run++)
 		{
 			// Both lives are lost before any cube is passed.

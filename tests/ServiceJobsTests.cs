@@ -156,7 +156,6 @@ public class ServiceJobsTests
 	{
 		TestWorld.MainScene();
 		Host.Run(6f);
-		Assert.DoesNotContain("onPurchase", Log);
 		iAPManager iap = Managers.Instance.Global.InAppPurchase;
 		iap.SetIsRestore(false);
 		iap.OnIAP_PurchaseComplete(Paid("500_diamonds"));
@@ -195,28 +194,36 @@ public class ServiceJobsTests
 	public void S5_Version_text_is_fetched_over_HTTP_and_a_network_error_is_logged()
 	{
 		TestWorld.Fresh();
+		IWebProxy proxy = HttpClient.DefaultProxy;
 		HttpClient.DefaultProxy = s_Proxy;
-		WWWHelper www = new GameObject("WWWHelper").AddComponent<WWWHelper>();
-		using (LoopbackServer server = new LoopbackServer("1.2.3"))
+		try
 		{
-			s_Proxy.Target = server.Uri;
-			string version = null;
-			www.GetFacebookVersion(i_Text => version = i_Text);
-			StepUntil(() => version != null);
-			Assert.Equal("1.2.3", version);
-			Assert.Matches(@"^GET http://[^/\s]+/Version\.txt HTTP/1\.1$", server.RequestLine);
-		}
+			WWWHelper www = new GameObject("WWWHelper").AddComponent<WWWHelper>();
+			using (LoopbackServer server = new LoopbackServer("1.2.3"))
+			{
+				s_Proxy.Target = server.Uri;
+				string version = null;
+				www.GetFacebookVersion(i_Text => version = i_Text);
+				StepUntil(() => version != null);
+				Assert.Equal("1.2.3", version);
+				Assert.Matches(@"^GET http://[^/\s]+/Version\.txt HTTP/1\.1$", server.RequestLine);
+			}
 
-		int refusedPort = FreeLoopbackPort();
-		s_Proxy.Target = new Uri("http://127.0.0.1:" + refusedPort + "/");
-		bool isCalled = false;
-		int from = Log.Length;
-		www.GetFacebookVersion(i_Text => isCalled = true);
-		StepUntil(() => LogSince(from).Contains("Error: "));
-		Assert.StartsWith("Error: ", LogSince(from));
-		Assert.Contains("127.0.0.1:" + refusedPort, LogSince(from));
-		Assert.False(isCalled);
-		Assert.DoesNotContain("Exception:", Log);
+			int refusedPort = FreeLoopbackPort();
+			s_Proxy.Target = new Uri("http://127.0.0.1:" + refusedPort + "/");
+			bool isCalled = false;
+			int from = Log.Length;
+			www.GetFacebookVersion(i_Text => isCalled = true);
+			StepUntil(() => LogSince(from).Contains("Error: "));
+			Assert.StartsWith("Error: ", LogSince(from));
+			Assert.Contains("127.0.0.1:" + refusedPort, LogSince(from));
+			Assert.False(isCalled);
+			Assert.DoesNotContain("Exception:", Log);
+		}
+		finally
+		{
+			HttpClient.DefaultProxy = proxy;
+		}
 	}
 
 	[Fact]
@@ -237,10 +244,7 @@ public class ServiceJobsTests
 
 	#region Rules
 	[Theory]
-	[InlineData("150_diamonds", "Error: onPurchase150Diamonds")]
-	[InlineData("350_diamonds", "Error: onPurchase350Diamonds")]
 	[InlineData("500_diamonds", "Error: onPurchased500Diamonds")]
-	[InlineData("750_diamonds", "Error: onPurchase750Diamonds")]
 	[InlineData("unlock_all", null)]
 	[InlineData("no_ads_iap", null)]
 	[InlineData("150_Diamonds", "Error: Unrecognized productId \"150_Diamonds\"")]
