@@ -354,6 +354,12 @@ public class FrameworkJobs2Tests
 		Transform camera = Camera.main.transform;
 		bool Shown(Platform i_Platform) => TestWorld.Get<Transform>(i_Platform, "TargetTransform").gameObject.activeSelf;
 		Vector3 farPlace = far.transform.position;
+		PlayerBall ball = _GameManager.Instance.Player;
+		float speed = ball.Speed;
+		// The ball held a moment, as a tutorial holds it, then let go.
+		ball.Speed = 0f;
+		Host.Run(0.2f);
+		ball.Speed = speed;
 
 		// The newest platform, far ahead on the path, is put on the line of sight; its path neighbours go with it.
 		far.transform.position = Vector3.Lerp(_GameManager.Instance.Player.transform.position, camera.position, 0.3f);

@@ -536,11 +536,18 @@ public class FrameworkJobsTests
 		Host.Run(0.2f);
 		input.OnMouse_Up(cube);
 		Host.Run(0.5f);
+		int clicksAfterHold = Count("p:Click cube");
+		// A tap after the hold is a click again.
+		input.OnMouse_Down(cube);
+		Host.Step();
+		input.OnMouse_Up(cube);
+		Host.Run(0.5f);
 
 		Assert.Equal(0, pressesEarly);
-		Assert.Equal(36, Count("p:Hold"));
+		Assert.Equal(37, Count("p:Hold"));
 		Assert.Equal(7, Count("p:Press"));
-		Assert.Equal(0, Count("p:Click cube"));
+		Assert.Equal(0, clicksAfterHold);
+		Assert.Equal(1, Count("p:Click cube"));
 	}
 
 	[Fact]

@@ -76,6 +76,8 @@ public class ServiceJobsTests
 		int from = Log.Length;
 		Host.Click("ShowInterstitial");
 		Assert.Contains("Ad: Shown Ad from network: test", LogSince(from));
+		Assert.Contains("Ad: Shown Interstitial from network: test", LogSince(from));
+		Assert.Contains("GameAnalytics design event Ads:HeyZap-Interstitial:test", LogSince(from));
 		Host.Click("ShowRewardVideo");
 		Assert.Contains("DebugButton: RewardVideo finished", Log);
 		Host.Click("ShowTestSuite");
@@ -115,8 +117,7 @@ public class ServiceJobsTests
 	{
 		TestWorld.Fresh();
 		IronSourceMediation ironSource = new IronSourceMediation();
-		// Init is the mediation's own start (private; the event classes subscribe, the agent loads).
-		typeof(IronSourceMediation).GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ironSource, null);
+		ironSource.Init();
 		Assert.Contains("IronSourceRewardVideo: RewardedVideoAvailabilityChangedEvent, Available: True", Log);
 		Assert.Contains("IronSourceInterstitial: InterstitialAdReadyEvent", Log);
 		Assert.Contains("IronSource: integration validated", Log);
@@ -374,11 +375,11 @@ public class ServiceJobsTests
 	/// </summary>
 	private static void WithNetworksEmpty(Action i_Act)
 	{
-		FieldInfo video = typeof(HZVideoAd).GetField("s_IsAvailable", BindingFlags.Static | BindingFlags.NonPublic);
+		FieldInfo interstitial = typeof(HZInterstitialAd).GetField("s_IsAvailable", BindingFlags.Static | BindingFlags.NonPublic);
 		FieldInfo incentivized = typeof(HZIncentivizedAd).GetField("s_IsAvailable", BindingFlags.Static | BindingFlags.NonPublic);
 		PropertyInfo unityAds = typeof(Advertisement).GetProperty(nameof(Advertisement.isInitialized));
-		object[] saved = { video.GetValue(null), incentivized.GetValue(null), unityAds.GetValue(null) };
-		video.SetValue(null, false);
+		object[] saved = { interstitial.GetValue(null), incentivized.GetValue(null), unityAds.GetValue(null) };
+		interstitial.SetValue(null, false);
 		incentivized.SetValue(null, false);
 		unityAds.SetValue(null, false);
 		try
@@ -387,7 +388,7 @@ public class ServiceJobsTests
 		}
 		finally
 		{
-			video.SetValue(null, saved[0]);
+			interstitial.SetValue(null, saved[0]);
 			incentivized.SetValue(null, saved[1]);
 			unityAds.SetValue(null, saved[2]);
 		}

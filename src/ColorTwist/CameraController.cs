@@ -149,7 +149,7 @@ namespace ColorTwist
             if (CastToNextRotatable)
                 hitsCount++;
 
-            return new WaitForSeconds(WaitDuration / hitsCount / Ball.Speed);
+            return new WaitForSeconds(WaitDuration / hitsCount / Mathf.Max(Ball.Speed, 1f));
         }
 
         private RaycastHit[] CastSphere(Vector3 position, float distance, float radius)

@@ -235,6 +235,7 @@ namespace LorvaTor
 						ObjectClicked = i_ObjectClicked;
 						MouseState = eMouseState.Down;
 						m_MouseDownPos = m_MouseLastPos = Input.mousePosition;
+						m_CurrTimetoPressAfterDragIdle = 0;
 
 						// Only the first down of a sequence restarts the window; a second down
 						// keeps timing from the first.

@@ -6,12 +6,18 @@ namespace Heyzap
 	public static class HZInterstitialAd
 	{
 		internal static bool s_IsAvailable;
+		private static Action<string, string> s_DisplayListener;
 
 		public static bool IsAvailable() { return s_IsAvailable; }
 
-		/// <summary>
-		/// The scripts show interstitials through HZVideoAd, so no HZInterstitialAd is ever shown and this listener is never called.
-		/// </summary>
-		public static void SetDisplayListener(Action<string, string> i_Listener) { }
+		public static void SetDisplayListener(Action<string, string> i_Listener) { s_DisplayListener = i_Listener; }
+
+		public static void Show()
+		{
+			if (s_IsAvailable)
+			{
+				HeyzapAds.Show(s_DisplayListener, "show", "hide");
+			}
+		}
 	}
 }

@@ -18,12 +18,11 @@ namespace Heyzap
 		public static void SetNetworkCallbackListener(Action<string, string> i_Listener) { s_NetworkCallbackListener = i_Listener; }
 
 		/// <summary>
-		/// Starting fetches interstitials and videos by itself; incentivized ads wait for HZIncentivizedAd.Fetch.
+		/// Starting fetches interstitials by itself; incentivized ads wait for HZIncentivizedAd.Fetch.
 		/// </summary>
 		public static void Start(string i_PublisherId, int i_Flags)
 		{
 			HZInterstitialAd.s_IsAvailable = true;
-			HZVideoAd.s_IsAvailable = true;
 		}
 
 		public static void ShowMediationTestSuite() { Debug.Log("Heyzap: mediation test suite (test mode: network \"" + k_Network + "\" ready)"); }
