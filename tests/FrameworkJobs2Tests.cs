@@ -342,7 +342,7 @@ public class FrameworkJobs2Tests
 	}
 
 	[Fact]
-	public void F14_Camera_hides_the_platforms_between_camera_and_ball()
+	public void CameraController_hides_the_platforms_between_camera_and_ball_also_while_the_ball_is_held()
 	{
 		TestWorld.MainScene();
 		TestWorld.Storage.IsColorCubeTutorialActivated = true;

@@ -52,7 +52,7 @@ public class ServiceJobsTests
 	}
 
 	[Fact]
-	public void S1_Ads_five_clicks_open_the_debug_buttons_whose_clicks_reach_the_ads_and_the_ad_events()
+	public void Ads_debug_buttons_open_on_five_clicks_when_remote_settings_allow_and_reach_the_ads_and_the_ad_events()
 	{
 		SceneWithAdsStarted();
 		Host.Run(3.1f);
@@ -94,7 +94,7 @@ public class ServiceJobsTests
 	}
 
 	[Fact]
-	public void S1_Ads_in_the_editor_start_no_network_reward_at_once_and_allow_the_debug_buttons()
+	public void Ads_in_the_editor_start_no_network_reward_at_once_and_allow_the_debug_buttons()
 	{
 		TestWorld.MainScene();
 		Host.IsEditor = true;
