@@ -10,6 +10,15 @@ public class GameManager : GameManagerBase
     [ReadOnly]
     public bool IsStartGameImmediately;
 
+    /// <summary>
+    /// A pause, the quit menu's too, holds game time; menus and delayed calls run on unscaled time.
+    /// </summary>
+    public override void OnCoreLoop_Update()
+    {
+        base.OnCoreLoop_Update();
+        Time.timeScale = GameState == eGameState.Paused || GameState == eGameState.QuitMenuOpened ? 0f : 1f;
+    }
+
     public override void OnGame_Start()
     {
         base.OnGame_Start();

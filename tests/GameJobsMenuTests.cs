@@ -136,9 +136,14 @@ public class GameJobsMenuTests
 		Assert.Contains(k_Quit, Texts);
 		Assert.Equal(new[] { "Yes Button", "No Button" }, Texts.Where(text => text.EndsWith(" Button")));
 		Assert.Equal(eGameState.QuitMenuOpened, Game.GameState);
+		Transform ball = _GameManager.Instance.Player.transform;
+		Vector3 held = ball.position;
+		Host.Run(5f);
+		Assert.Equal(held, ball.position);
 		Click("No Button");
 		Assert.DoesNotContain(k_Quit, Texts);
 		Assert.Equal(eGameState.Playing, Game.GameState);
+		Assert.NotEqual(held, ball.position);
 		Assert.False(Host.QuitRequested);
 
 		TestWorld.MainScene();

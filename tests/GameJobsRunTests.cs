@@ -436,6 +436,25 @@ public class GameJobsRunTests
 		Assert.Equal(2, Game.PlayerLives);
 	}
 
+	[Fact]
+	public void Power_up_speed_is_ended_by_no_other_timer_nor_under_the_tutorial()
+	{
+		StartRun();
+		float speed = Ball.Speed;
+		Ball.PowerUps[0].powerUp.GetComponent<PowerUp_SpeedBoost>().SpeedChange();
+		Host.Run(1f);
+		Ball.PowerUps[1].powerUp.GetComponent<PowerUp_SpeedBoost>().SpeedChange();
+		Host.Run(3.5f);
+		Assert.Equal(0.5f * speed, Ball.Speed, 3);
+
+		StartRun(false);
+		Ball.PowerUps[0].powerUp.GetComponent<PowerUp_SpeedBoost>().SpeedChange();
+		Assert.True(Wait(() => Tutorial.IsShown, 4f));
+		Vector3 stop = Ball.transform.position;
+		Host.Run(4f);
+		Assert.Equal(stop, Ball.transform.position);
+	}
+
 	[Theory]
 	[InlineData(180)]
 	[InlineData(90)]

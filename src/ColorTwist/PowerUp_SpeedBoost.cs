@@ -11,11 +11,15 @@ namespace ColorTwist {
 
 		public void SpeedChange() {
 			SoundManager.PlaySFX(SpeedFactor > 1 ? SoundManager.AbilitySpeedBoost : SoundManager.AbilitySlowDown);
+			// A pick-up ends the speed change it replaces, so that one's timer cannot end this one. A
+			// second pick-up restarts the duration.
+			foreach (PowerUp_SpeedBoost speedChange in _GameManager.Instance.Player.GetComponentsInChildren<PowerUp_SpeedBoost>()) {
+				speedChange.StopAllCoroutines();
+				speedChange.ActiveParticleEffect(false);
+			}
 			ActiveParticleEffect(true);
 			_GameManager.Instance.PowerUpSpeedChange.isActive = true;
 			_GameManager.Instance.Player.Speed = _GameManager.Instance.PowerUpSpeedChange.OriginalSpeed * SpeedFactor;
-			// A second pick-up restarts the duration.
-			StopAllCoroutines();
 			StartCoroutine(SpeedChangeTimer());
 		}
 
@@ -34,7 +38,9 @@ namespace ColorTwist {
 				return;
 
 			_GameManager.Instance.PowerUpSpeedChange.isActive = false;
-			_GameManager.Instance.Player.Speed = _GameManager.Instance.PowerUpSpeedChange.OriginalSpeed;
+			// A ball the tutorial holds stays held; the tutorial's close restores its speed.
+			if (!_GameManagerGUI.Instance.TutorialController.IsShown)
+				_GameManager.Instance.Player.Speed = _GameManager.Instance.PowerUpSpeedChange.OriginalSpeed;
 			// The model is looked up with inactive ones included, as the ball is hidden on revive.
 			var animator = _GameManager.Instance.Player.ModelContainer.GetComponentInChildren<Animator>(true);
 			animator.SetBool("IsSpeedRun", false);
