@@ -39,12 +39,15 @@ public class Screen_Continue2 : MenuScreenBase
 
         // The bar shrinks to zero width over ProgressBarDuration. SetUpdate(true) runs it on
         // unscaled time, so it keeps counting while timeScale is 0. When it runs out, the player
-        // gets game over.
+        // gets game over, unless Close was pressed and already ended the game.
         ProgressBar.rectTransform.DOSizeDelta(new Vector2(0, ProgressBar.rectTransform.sizeDelta.y), ProgressBarDuration).SetEase(Ease.Linear).SetUpdate(true).OnComplete(
             () =>
             {
-                PressedClose = true;
-                Close();
+                if (!PressedClose)
+                {
+                    PressedClose = true;
+                    Close();
+                }
             });
     }
 

@@ -250,14 +250,18 @@ public class GameJobsRunTests
 	public void G7_Revive_with_reward_video_continues_the_run()
 	{
 		StartRun();
-		Host.IsEditor = true;
-		Platform cube = PlayToNextColourCube();
+		// A track spawned on with this seed soon has a colour cube right after a turn: the ball dies
+		// there still touching the platform before the turn, and reappears touching it again.
+		UnityEngine.Random.InitState(29);
+		Assert.True(Play(() => NextCube != null && NextCube.IsColored && NextCube.PrevPlatform.IsTurnPlatform));
+		Platform cube = NextCube;
 		Assert.True(Wait(() => Host.ActiveTexts().Contains("CONTINUE?"), 10f));
 		Screen_Continue2 screen = UnityEngine.Object.FindObjectOfType<Screen_Continue2>();
 		float bar = screen.ProgressBar.rectTransform.sizeDelta.x;
 		Host.Run(1f);
 
 		Assert.False(Ball.gameObject.activeSelf);
+		Assert.Equal(cube.PathIdx, Ball.PathPosition);
 		Assert.Equal(1, Game.PlayerLives);
 		Assert.True(screen.ProgressBar.rectTransform.sizeDelta.x < bar);
 		Assert.True(Host.Click("ContinueWithVideo"));
@@ -277,17 +281,16 @@ public class GameJobsRunTests
 	public void G8_Last_death_shows_game_over_with_score_and_high_score()
 	{
 		StartRun();
-		Host.IsEditor = true;
 		Platform cube = PlayToNextColourCube();
 		Assert.True(Play(() => Passed(cube)));
 		Assert.True(Wait(() => Host.ActiveTexts().Contains("CONTINUE?")));
-		Assert.True(Host.Click("ContinueWithVideo"));
-		Host.Run(1f);
-		Assert.True(Wait(() => Host.ActiveTexts().Contains("GAME OVER")));
-		Host.Run(1f);
+		Assert.True(Host.Click("Close"));
+		Assert.True(Wait(() => Host.ActiveTexts().Contains("GAME OVER"), 1f));
+		// Past the continue bar's run: its end adds no second game over.
+		Host.Run(6f);
 
-		Assert.Equal(0, Game.PlayerLives);
 		Assert.Equal(1, TestWorld.Storage.Attempts);
+		Assert.Single(Log.Split('\n'), line => line.Contains("Game:GameOver"));
 		Assert.Equal(5f, TestWorld.Storage.HighScore);
 		Screen_GameOver screen = UnityEngine.Object.FindObjectOfType<Screen_GameOver>();
 		Assert.Equal("5", screen.ScoreText.text);

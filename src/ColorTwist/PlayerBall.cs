@@ -207,9 +207,10 @@ namespace ColorTwist
                     }
                 }
 
-                // Repeated triggers from the same platform are ignored, so the rollover signal
-                // fires once per platform.
-                if (platform != m_PrevPlatform)
+                // Repeated triggers from the platform last rolled over, and triggers from platforms
+                // behind it (met again when a continued ball reappears), are ignored, so the
+                // rollover signal fires once per platform.
+                if (platform != m_PrevPlatform && platform.PathIdx >= PathPosition)
                 {
                     var step = platform.PathIdx - PathPosition;
                     // A jump of more than 2 path indices means triggers were skipped, for example
@@ -222,9 +223,8 @@ namespace ColorTwist
 
                     PathPosition = platform.PathIdx;
                     SignalProvider.OnPlatformRollover.Dispatch(platform);
+                    m_PrevPlatform = platform;
                 }
-
-                m_PrevPlatform = platform;
             }
             else if (col.tag == Settings.TurnPointTag) {
 				var point = col.GetComponent<TurnPoint>();
