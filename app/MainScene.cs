@@ -134,7 +134,7 @@ public static class MainScene
 		gameManager.levelManager = game.GetComponent<LevelManager>();
 		Set(gameManager, "TurnPointSample", turnPoint);
 		// Turn points sit at the ball's height above the platforms, so steering to one keeps the ball on the track.
-		Set(gameManager, "TurnPointPlatformOffset", 0.75f);
+		Set(gameManager, "TurnPointPlatformOffset", 0.7f);
 		gameManager.BlankPlatform = Platform<Platform>("BlankPlatform", 0).gameObject;
 		Set(gameManager, "PlatformsParent", Make("Platforms", game.transform).transform);
 		Set(gameManager, "PlatformsTrashParent", Make("PlatformsTrash", game.transform).transform);
@@ -153,14 +153,18 @@ public static class MainScene
 
 		#region Ball (it, its visual, its animator and the level manager wait for the run to start)
 		GameObject ball = Root("Player", typeof(Rigidbody), typeof(SphereCollider), typeof(PlayerBall));
-		ball.transform.position = new Vector3(0f, 0.75f, 0f);
+		ball.transform.position = new Vector3(0f, 0.7f, 0f);
 		ball.GetComponent<SphereCollider>().isTrigger = true;
-		// The ball rests on the unit platforms: PlayerBall.PlatformOffset (0.75) is half a platform plus its radius.
+		// The ball sits 0.05 into the unit platforms (PlayerBall.PlatformOffset 0.7 is half a platform plus its radius, less
+		// 0.05), so its trigger overlaps the platform under it: one that only touches at the exact bounds is lost to rounding.
 		ball.GetComponent<SphereCollider>().radius = 0.25f;
 		PlayerBall player = ball.GetComponent<PlayerBall>();
 		player.enabled = false;
 		gameManager.levelManager.enabled = false;
 		player.Speed = 3f;
+		player.PlatformOffset = 0.7f;
+		// After a turn onto another face the ball settles on it within a few frames, before it passes the next platforms.
+		Set(player, "AlignDuration", 0.1f);
 		player.Visual = Make("Visual", ball.transform);
 		player.Visual.SetActive(false);
 		player.ModelContainer = Make("ModelContainer", ball.transform);

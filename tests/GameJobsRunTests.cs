@@ -143,6 +143,8 @@ public class GameJobsRunTests
 		Assert.DoesNotContain(Game.TurnPointParent.Cast<Transform>(), point => point.name == "TurnPoint_1");
 		Assert.True(TestWorld.Get<Transform>(Game, "PlatformsTrashParent").childCount > 0);
 		Assert.True(Vector3.Distance(Camera.main.transform.position, cameraStart) > 10f);
+		// The ball keeps contact with the track: PlayerBall warns when it passes two platforms or more untouched.
+		Assert.DoesNotContain("Ball missed", Log);
 		Assert.DoesNotContain("Exception:", Log);
 	}
 
