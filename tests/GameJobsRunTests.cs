@@ -252,11 +252,12 @@ public class GameJobsRunTests
 	public void G7_Revive_with_reward_video_continues_the_run()
 	{
 		StartRun();
-		// A track spawned on with this seed soon has a colour cube right after a turn: the ball dies
-		// there still touching the platform before the turn, and reappears touching it again.
-		UnityEngine.Random.InitState(29);
+		// A track spawned on with this seed has a colour cube right after a turn where the ball dies still
+		// touching the platform before the turn, and reappears touching it again.
+		UnityEngine.Random.InitState(31);
 		Assert.True(Play(() => NextCube != null && NextCube.IsColored && NextCube.PrevPlatform.IsTurnPlatform));
 		Platform cube = NextCube;
+		Ball.Color = (BaseColor)((int)cube.CurrentColor % 4 + 1);
 		Assert.True(Wait(() => Host.ActiveTexts().Contains("CONTINUE?"), 10f));
 		Screen_Continue2 screen = UnityEngine.Object.FindObjectOfType<Screen_Continue2>();
 		float bar = screen.ProgressBar.rectTransform.sizeDelta.x;
