@@ -3,7 +3,8 @@ using Sirenix.OdinInspector;
 using UnityEngine;
 
 /// <summary>
-/// Adds one flag to the base manager and joins the game loop's events to the run and its screens.
+/// Adds one flag to the base manager, joins the game loop's events to the run and its screens, and holds game
+/// time while the game is paused.
 /// </summary>
 public class GameManager : GameManagerBase
 {
