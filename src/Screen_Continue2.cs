@@ -54,6 +54,9 @@ public class Screen_Continue2 : MenuScreenBase
     protected override void OnScreenCloseEnd()
     {
         base.OnScreenCloseEnd();
+        // The countdown ends with the screen, even one that started after a choice made while the
+        // screen was opening.
+        ProgressBar.rectTransform.DOKill();
 
         // Only the reward-video path closes with PressedClose still false.
         if (!PressedClose)

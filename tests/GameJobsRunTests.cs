@@ -400,6 +400,18 @@ public class GameJobsRunTests
 	}
 
 	[Fact]
+	public void Continue_chosen_while_the_screen_opens_is_not_ended_by_its_bar()
+	{
+		StartRun();
+		Assert.True(Wait(() => Host.ActiveTexts().Contains("CONTINUE?")));
+		Assert.True(Host.Click("ContinueWithVideo"));
+		Play(() => false, 6f);
+
+		Assert.DoesNotContain("GAME OVER", Host.ActiveTexts());
+		Assert.Equal(0, TestWorld.Storage.Attempts);
+	}
+
+	[Fact]
 	public void Failing_the_first_cube_three_times_shows_the_tutorials_again()
 	{
 		StartRun();
