@@ -93,6 +93,14 @@ public class GameJobsRunTests
 	}
 
 	private static bool Passed(Platform i_Cube) => Ball.PathPosition >= i_Cube.PathIdx;
+
+	/// <summary>Waits for the continue screen after a death, closes it, and waits for the game-over screen.</summary>
+	private static void CloseIntoGameOver()
+	{
+		Assert.True(Wait(() => Host.ActiveTexts().Contains("CONTINUE?")));
+		Assert.True(Host.Click("Close"));
+		Assert.True(Wait(() => Host.ActiveTexts().Contains("GAME OVER"), 1f));
+	}
 	#endregion
 
 	#region Jobs
@@ -286,9 +294,7 @@ public class GameJobsRunTests
 		StartRun();
 		Platform cube = PlayToNextColourCube();
 		Assert.True(Play(() => Passed(cube)));
-		Assert.True(Wait(() => Host.ActiveTexts().Contains("CONTINUE?")));
-		Assert.True(Host.Click("Close"));
-		Assert.True(Wait(() => Host.ActiveTexts().Contains("GAME OVER"), 1f));
+		CloseIntoGameOver();
 		// Past the continue bar's run: its end adds no second game over.
 		Host.Run(6f);
 
@@ -497,9 +503,7 @@ public class GameJobsRunTests
 		StartRun();
 		Platform cube = PlayToNextColourCube();
 		Assert.True(Play(() => Passed(cube)));
-		Assert.True(Wait(() => Host.ActiveTexts().Contains("CONTINUE?")));
-		Assert.True(Host.Click("Close"));
-		Assert.True(Wait(() => Host.ActiveTexts().Contains("GAME OVER"), 2f));
+		CloseIntoGameOver();
 		Assert.Equal(5f, TestWorld.Storage.HighScore);
 
 		Assert.True(Host.Click("Restart"));
@@ -507,9 +511,7 @@ public class GameJobsRunTests
 		Assert.Equal(0, TestWorld.Storage.Score);
 		Assert.Contains("BEST SCORE 5", Host.ActiveTexts());
 		Assert.True(Host.Click("TapToStart"));
-		Assert.True(Wait(() => Host.ActiveTexts().Contains("CONTINUE?")));
-		Assert.True(Host.Click("Close"));
-		Assert.True(Wait(() => Host.ActiveTexts().Contains("GAME OVER"), 2f));
+		CloseIntoGameOver();
 		Host.Run(0.5f);
 
 		Screen_GameOver screen = UnityEngine.Object.FindObjectOfType<Screen_GameOver>();
