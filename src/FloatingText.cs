@@ -5,15 +5,14 @@ public class FloatingText : MonoBehaviour
 {
     public Color color = Color.white;
 
-    private Vector3 crds_delta;
+    private Vector3 crds_delta = new Vector3(0, 1.2f, 0);
     private float alpha;
-    private float life_loss;
+    private float life_loss = 0.5f;
     private Camera cam;
     private Renderer rend;
 
     /// <summary>
-    /// Start runs after setup on a fresh object and overwrites the lifetime and rise speed with 0.5
-    /// per second and 1.2 units per second.
+    /// Replaces the default lifetime and rise speed of 0.5 per second and 1.2 units per second.
     /// </summary>
     public void setup(int points, float duration, float rise_speed)
     {
@@ -27,8 +26,6 @@ public class FloatingText : MonoBehaviour
         rend = GetComponent<Renderer>();
         alpha = 1;
         cam = Camera.main;
-        crds_delta = new Vector3(0, 1.2f, 0);
-        life_loss = 0.5f;
     }
 
     void Update()

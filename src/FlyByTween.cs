@@ -19,12 +19,12 @@ public class FlyByTween : MonoBehaviour {
 
     /// <summary>
     /// Offsets are 110% of the screen size so the element sits fully outside the view; they are
-    /// computed when the component is created.
+    /// computed in Awake, as the screen may not be read while the component is constructed.
     /// </summary>
-    private float m_TopOffset = Screen.height * 1.1f;
-    private float m_RightOffset = Screen.width * 1.1f;
-    private float m_BottomOffset = -Screen.height * 1.1f;
-    private float m_LeftOffset = -Screen.width * 1.1f;
+    private float m_TopOffset;
+    private float m_RightOffset;
+    private float m_BottomOffset;
+    private float m_LeftOffset;
 
     private float m_OrginalX;
     private float m_OrginalY;
@@ -53,12 +53,21 @@ public class FlyByTween : MonoBehaviour {
         }
     }
 
+    protected void Awake()
+    {
+        m_TopOffset = Screen.height * 1.1f;
+        m_RightOffset = Screen.width * 1.1f;
+        m_BottomOffset = -Screen.height * 1.1f;
+        m_LeftOffset = -Screen.width * 1.1f;
+    }
+
     protected void OnEnable()
     {
-        // Deactivating here still lets the calls below run in this same OnEnable.
+        // A hidden element stays deactivated: nothing below may show or animate it.
         if (IsHidden)
         {
             this.gameObject.SetActive(false);
+            return;
         }
 
         if (IsManual)
@@ -84,10 +93,9 @@ public class FlyByTween : MonoBehaviour {
 
     protected void OnDestroy()
     {
-        // Tween ids are shared strings, so destroying one instance also kills the slides of every
-        // other instance.
-        DOTween.Kill("Fly1");
-        DOTween.Kill("Fly2");
+        // Only this element's slides are killed; the "Fly1" and "Fly2" ids are shared by every
+        // instance.
+        this.transform.DOKill();
     }
 
     public void ToggleFly()
@@ -123,8 +131,7 @@ public class FlyByTween : MonoBehaviour {
 
         this.transform.DOKill();
 
-        // Slide-out moves only along X, so Top and Bottom values are applied to the horizontal
-        // axis.
+        // Top and Bottom slide out along Y, Right and Left along X.
         float moveTo = m_LeftOffset;
 
         switch (TweenDirection)
@@ -144,7 +151,7 @@ public class FlyByTween : MonoBehaviour {
         }
 
 
-        this.transform.DOLocalMoveX(moveTo, i_TweenDoration * 3f)
+        (TweenDirection == eSide.Top || TweenDirection == eSide.Bottom ? this.transform.DOLocalMoveY(moveTo, i_TweenDoration * 3f) : this.transform.DOLocalMoveX(moveTo, i_TweenDoration * 3f))
             .SetEase(TweenEase, OverShoot, EasePeriod)
             .SetDelay(TweenDelay)
             .SetUpdate(true);

@@ -80,8 +80,8 @@ public class GiftBase : LifeCycleAttacher, ICoreLoopEvents
     #region Gift System
     protected virtual void WaitingForGift()
     {
-        // Update timer
-        m_TimeRemainingText = string.Format("{0}:{1}", deltaTime.Minutes.ToString("00"), deltaTime.Seconds.ToString("00"));
+        // Update timer, in whole minutes however long the wait
+        m_TimeRemainingText = string.Format("{0}:{1}", ((int)deltaTime.TotalMinutes).ToString("00"), deltaTime.Seconds.ToString("00"));
         // Fraction elapsed: with 60 minutes total and 15 left, (60-15)/60 = 0.75.
         m_ProgressPercentage = (float)((MinutesToAdd - deltaTime.TotalMinutes) / MinutesToAdd);
     }

@@ -19,10 +19,12 @@ public class Screen_Continue2 : MenuScreenBase
     public Image ProgressBar;
 
     private bool PressedClose = false;
+    private float m_ProgressBarWidth;
 
     protected override void GamePlayReset()
     {
         base.GamePlayReset();
+        m_ProgressBarWidth = ProgressBar.rectTransform.sizeDelta.x;
 
         AdsVideoButton.onClick.RemoveAllListeners();
         AdsVideoButton.onClick.AddListener(ContinueWithVideo);
@@ -31,6 +33,16 @@ public class Screen_Continue2 : MenuScreenBase
         {
             PressedClose = true;
         });
+    }
+
+    /// <summary>
+    /// Each opening starts undecided, with the bar back at its full width.
+    /// </summary>
+    protected override void OnScreenOpenStart()
+    {
+        base.OnScreenOpenStart();
+        PressedClose = false;
+        ProgressBar.rectTransform.sizeDelta = new Vector2(m_ProgressBarWidth, ProgressBar.rectTransform.sizeDelta.y);
     }
 
     protected override void OnScreenOpenEnd()

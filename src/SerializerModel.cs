@@ -30,12 +30,11 @@ public class SerializerModel : MonoBehaviour
         return default(T);
     }
     /// <summary>
-    /// OpenWrite does not truncate, so a shorter payload leaves trailing bytes of an older, longer
-    /// file in place.
+    /// Create truncates, so no trailing bytes of an older, longer file stay in place.
     /// </summary>
     public static void Save<T>(string filename, T data) where T : class
     {
-        using (Stream saveFileStream = File.OpenWrite(filename))
+        using (Stream saveFileStream = File.Create(filename))
         {
             var serializer = new BinaryFormatter();
             serializer.Serialize(saveFileStream, data);

@@ -176,10 +176,11 @@ public class TimerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears only running timers; timers still queued in TimersToAdd are added on the next update.
+    /// Disposes the listed timers, which the next update removes, so a timer's callback may call it;
+    /// timers still queued in TimersToAdd are added on the next update.
     /// </summary>
     public static void DisposeAll()
     {
-        Instance.Timers.Clear();
+        Instance.Timers.ForEach(timer => timer.Dispose());
     }
 }

@@ -35,5 +35,7 @@ public class WWWHelper : MonoBehaviour
 
             i_Callback.InvokeSafe(m_WWW.downloadHandler.text);
         }
+
+        m_WWW.Dispose();
     }
 }

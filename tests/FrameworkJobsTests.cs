@@ -201,6 +201,10 @@ public class FrameworkJobsTests
 		rankText.enabled = scoreText.enabled = false;
 		score.SetValue(8);
 		Assert.Equal("7", scoreText.Text.text);
+
+		// One whose variable is not assigned yet leaves its text alone.
+		Add<TextReplacerInt>("Unassigned", t => t.Text = Label("Unassigned"));
+		Assert.DoesNotContain("Exception:", TestWorld.Log.ToString());
 	}
 
 	[Fact]
@@ -349,6 +353,19 @@ public class FrameworkJobsTests
 		Assert.Equal(100f, rested, 1);
 		Assert.Equal(1080f * 1.1f, outside, 1);
 		Assert.Equal(new Vector3(100f, 50f, 0f), panel.transform.localPosition);
+
+		// From the top it flies out upwards; a hidden element stays hidden.
+		fly.TweenDirection = eSide.Top;
+		fly.FlyOut();
+		Host.Run(1.6f);
+		Assert.Equal(100f, panel.transform.localPosition.x, 1);
+		Assert.Equal(1920f * 1.1f, panel.transform.localPosition.y, 1);
+		GameObject hidden = new GameObject("Hidden");
+		hidden.SetActive(false);
+		hidden.AddComponent<FlyByTween>().IsHidden = true;
+		hidden.SetActive(true);
+		Host.Run(0.6f);
+		Assert.False(hidden.activeSelf);
 	}
 
 	[Fact]
@@ -522,6 +539,15 @@ public class FrameworkJobsTests
 		Assert.Equal(1, late);
 		Assert.Equal(1, Count("p:DoubleClick"));
 		Assert.Equal(1, Count("p:Click cube"));
+
+		// A second down held past the window: the first up's click fires during the hold, which keeps its object.
+		input.OnMouse_Down(cube);
+		input.OnMouse_Up(cube);
+		Host.Step();
+		input.OnMouse_Down(cube);
+		Host.Run(0.4f);
+		Assert.Equal(2, Count("p:Click cube"));
+		Assert.Same(cube, input.ObjectClicked);
 	}
 
 	[Fact]

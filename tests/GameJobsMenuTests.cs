@@ -50,9 +50,13 @@ public class GameJobsMenuTests
 	{
 		TestWorld.MainScene();
 		Managers first = Managers.Instance;
+		// A script of the reloaded scene that reads the game manager before the manager's Start gets the new one.
+		_GameManager seen = null;
+		Host.RegisterScene(0, "Main", () => { MainScene.Build(); seen = _GameManager.Instance; });
 		Click("OpenMoreApps");
 		Click("Restart");
 		Assert.NotSame(first, Managers.Instance);
+		Assert.Same(UnityEngine.Object.FindObjectOfType<_GameManager>(), seen);
 		Assert.DoesNotContain("MORE APPS", Texts);
 
 		Click("TapToStart");

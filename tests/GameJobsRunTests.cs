@@ -131,6 +131,8 @@ public class GameJobsRunTests
 	{
 		StartRun();
 		Assert.True(Ball.enabled && Ball.Visual.activeSelf && Ball.Animator.enabled);
+		// A ball set to rotate its visual rolls it as it runs.
+		Ball.IsRotateVisual = true;
 		Assert.True(Game.levelManager.enabled && _InputManager.Instance.IsInputEnabled);
 		Assert.DoesNotContain("TapToStart", Host.ActiveTexts());
 		Vector3 cameraStart = Camera.main.transform.position;
@@ -151,6 +153,7 @@ public class GameJobsRunTests
 		Assert.DoesNotContain(Game.TurnPointParent.Cast<Transform>(), point => point.name == "TurnPoint_1");
 		Assert.True(TestWorld.Get<Transform>(Game, "PlatformsTrashParent").childCount > 0);
 		Assert.True(Vector3.Distance(Camera.main.transform.position, cameraStart) > 10f);
+		Assert.NotEqual(Quaternion.identity, Ball.Visual.transform.localRotation);
 		// The ball keeps contact with the track: PlayerBall warns when it passes two platforms or more untouched.
 		Assert.DoesNotContain("Ball missed", Log);
 		Assert.DoesNotContain("Exception:", Log);
@@ -285,6 +288,17 @@ public class GameJobsRunTests
 		Assert.True(Play(() => Ball.PathPosition > cube.PathIdx + 2, 5f));
 		Assert.Equal(1, Game.PlayerLives);
 		Assert.DoesNotContain("GAME OVER", Host.ActiveTexts());
+
+		// With another life, the next death opens the screen again with its bar full.
+		Game.PlayerLives = 2;
+		Platform second = PlayToNextColourCube();
+		Ball.Color = (BaseColor)((int)second.CurrentColor % 4 + 1);
+		Assert.True(Wait(() => Host.ActiveTexts().Contains("CONTINUE?"), 10f));
+		Assert.Equal(bar, screen.ProgressBar.rectTransform.sizeDelta.x);
+		Host.Run(1f);
+		Assert.True(Host.Click("ContinueWithVideo"));
+		Host.Run(0.5f);
+		Assert.True(Ball.gameObject.activeSelf && Ball.enabled);
 		Assert.DoesNotContain("Exception:", Log);
 	}
 

@@ -116,8 +116,11 @@ public class ServiceJobsTests
 	public void S2_IronSource_calls_reach_the_agent_and_its_events_reach_the_event_classes()
 	{
 		TestWorld.Fresh();
-		IronSourceMediation ironSource = new IronSourceMediation();
-		ironSource.Init();
+		// As a scene component, it starts the agent itself and forwards the app's pause.
+		IronSourceMediation ironSource = new GameObject("IronSource").AddComponent<IronSourceMediation>();
+		Host.Step();
+		Host.Pause(true);
+		Assert.Contains("IronSource: application paused", Log);
 		Assert.Contains("IronSourceRewardVideo: RewardedVideoAvailabilityChangedEvent, Available: True", Log);
 		Assert.Contains("IronSourceInterstitial: InterstitialAdReadyEvent", Log);
 		Assert.Contains("IronSource: integration validated", Log);

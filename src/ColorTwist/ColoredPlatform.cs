@@ -20,15 +20,15 @@ namespace ColorTwist
                     FloatingNumber.GetComponent<TextMesh>().text = Score.ToString();
                     FloatingNumber.GetComponent<TextMesh>().color = Utils.ParseColor(_GameManager.Instance.Player.Color);
                     Instantiate(FloatingNumber, i_Player.transform.position, Quaternion.identity);
-                    ScoreManager.Instance.AddScore(Score);
+                }
+                ScoreManager.Instance.AddScore(Score);
 
-                    if (StorageData.Score > StorageData.HighScore &&
-                        StorageData.HighScore > 0 && !_GameManager.Instance.PlayerViewedHighScore)
-                    {
-                        SoundManager.PlaySFX(SoundManager.HighScoreBoom);
-                        _GameManager.Instance.PlayerViewedHighScore = true;
-                        _GameManagerGUI.Instance.OpenHighScore();
-                    }
+                if (StorageData.Score > StorageData.HighScore &&
+                    StorageData.HighScore > 0 && !_GameManager.Instance.PlayerViewedHighScore)
+                {
+                    SoundManager.PlaySFX(SoundManager.HighScoreBoom);
+                    _GameManager.Instance.PlayerViewedHighScore = true;
+                    _GameManagerGUI.Instance.OpenHighScore();
                 }
 
                 if (_GameManager.Instance.ColorCubePassed <=

@@ -76,6 +76,7 @@ namespace ColorTwist
 
 		protected void Awake()
         {
+			_rendererTransform = Visual.transform;
 		}
 		
 		protected void Start () {
@@ -380,7 +381,7 @@ namespace ColorTwist
                 // signal.
                 DOVirtual.DelayedCall(0.6f, () =>
                 {
-                    Destroy(ReviveBall);
+                    Destroy(ReviveBall.gameObject);
                     SignalProvider.OnGameOverRevive.Dispatch();
                     Debug.LogError("OnGameOverRevive");
                 });

@@ -57,7 +57,7 @@ namespace ColorTwist
             if(FloatingNumber != null)
             {
                 FloatingNumber.GetComponent<TextMesh>().text = (Score*ScoreManager.Instance.MultiplicationScoreFactor).ToString();
-                FloatingNumber.GetComponent<TextMesh>().color = Colors[0].Color;
+                FloatingNumber.GetComponent<TextMesh>().color = System.Array.Find(Colors, i_Scheme => i_Scheme.Score == Score).Color;
                 Instantiate(FloatingNumber, transform.position, Quaternion.identity);
                 if (ScoreManager.Instance.MultiplicationScoreFactor > 1)
                     SoundManager.PlaySFX(SoundManager.GemMoneyDouble);

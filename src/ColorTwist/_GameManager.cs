@@ -161,7 +161,9 @@ namespace ColorTwist {
 
 		public static _GameManager Instance {
 			get {
-				m_Instance = m_Instance ?? FindObjectOfType<_GameManager>();
+				// Compared with ==, so a manager destroyed by a scene load counts as missing.
+				if (m_Instance == null)
+					m_Instance = FindObjectOfType<_GameManager>();
 				return m_Instance;
 			}
 		}

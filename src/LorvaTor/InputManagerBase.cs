@@ -303,7 +303,12 @@ namespace LorvaTor
 					#region MyCode
 
 						m_NumClicks = 0;
-						ObjectClicked = null;
+						// A click that fires during a held second down leaves the held object to the
+						// hold, press and drag that follow.
+						if(MouseState != eMouseState.Down)
+						{
+							ObjectClicked = null;
+						}
 					#endregion
 				}
 

@@ -310,8 +310,8 @@ namespace LorvaTor
         [Button, BoxGroup("Debug", true)]
         void ResetSizeAndPosition()
         {
-            OpenedSize = Vector3.one;
-            Screen.transform.localPosition = Vector2.zero;
+            Size = 1f;
+            Position = Vector2.zero;
 
             SetPosition();
             SetSize();

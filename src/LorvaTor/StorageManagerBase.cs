@@ -132,9 +132,11 @@ namespace LorvaTor
 	    [Button]
 	    public void ClearData()
 	    {
-			// Only the file on disk is removed; the cached file and in-memory data still hold the
-			// old values.
-			System.IO.File.Delete (string.Format ("{0}\\{1}", Application.persistentDataPath, s_FileName));
+			// The cached file and in-memory data go too, so a later save does not write the old
+			// values back.
+			System.IO.File.Delete (System.IO.Path.Combine (Application.persistentDataPath, s_FileName));
+			s_file = null;
+			m_StorageData = null;
 	    }
 
 	#endregion

@@ -11,7 +11,8 @@ namespace LorvaTor
         #region Life Cycle
         private void OnEnable() {
             // Writes the current value once so the text is right before the first change.
-            Text.text = Variable.Value.ToString();
+            if (Variable != null)
+                Text.text = Variable.Value.ToString();
 
             // AlwaysUpdate polls in Update instead of subscribing, which also catches changes such
             // as inspector edits that bypass the Value setter.

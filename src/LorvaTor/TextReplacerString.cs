@@ -12,7 +12,8 @@ namespace LorvaTor
         private void OnEnable() {
             // The text is set once here, then kept current either by the callback or by polling
             // when AlwaysUpdate is set.
-            Text.text = Variable.Value.ToString();
+            if (Variable != null)
+                Text.text = Variable.Value.ToString();
 
             if (AlwaysUpdate == false && Variable != null)
                 Variable.OnValueChanged += onValueChanged;

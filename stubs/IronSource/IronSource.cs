@@ -24,7 +24,7 @@ public class IronSource
 
 	public void setAdaptersDebug(bool i_Enabled) { }
 
-	public void onApplicationPause(bool i_IsPaused) { }
+	public void onApplicationPause(bool i_IsPaused) { Debug.Log("IronSource: application " + (i_IsPaused ? "paused" : "resumed")); }
 
 	public void loadBanner(IronSourceBannerSize i_Size, IronSourceBannerPosition i_Position) { IronSourceEvents.onBannerAdLoadedEvent?.Invoke(); }
 

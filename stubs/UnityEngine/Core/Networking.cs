@@ -14,7 +14,7 @@ namespace UnityEngine.Networking
 	{
 	}
 
-	public class UnityWebRequest
+	public class UnityWebRequest : IDisposable
 	{
 		private static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		private string m_Url;
@@ -53,6 +53,11 @@ namespace UnityEngine.Networking
 				}
 			});
 			return op;
+		}
+
+		/// <summary>The stand-in holds nothing native, so there is nothing to release.</summary>
+		public void Dispose()
+		{
 		}
 	}
 }
