@@ -176,8 +176,8 @@ public class TimerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Disposes the listed timers, which the next update removes, so a timer's callback may call it;
-    /// timers still queued in TimersToAdd are added on the next update.
+    /// Disposes the listed timers, which Update removes after its loop, so a timer's callback may
+    /// call it; timers still queued in TimersToAdd are added on the next update.
     /// </summary>
     public static void DisposeAll()
     {
