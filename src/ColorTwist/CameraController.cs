@@ -44,8 +44,8 @@ namespace ColorTwist
 
             System.Action<Vector3, int, float> collectHits = (targetPos, pathPosition, radius) =>
             {
-                Vector3 ballPos = MainCamera.position;
-                float dist = (targetPos - ballPos).sqrMagnitude;
+                Vector3 cameraPos = MainCamera.position;
+                float dist = (targetPos - cameraPos).sqrMagnitude;
 
                 var hits = CastSphere(targetPos, dist, radius);
                 foreach (var hit in hits)
@@ -58,7 +58,7 @@ namespace ColorTwist
                     if (hitPosition == targetPos)
                         continue;
 
-                    float dist2 = (hitPosition - ballPos).sqrMagnitude;
+                    float dist2 = (hitPosition - cameraPos).sqrMagnitude;
                     if (dist2 > dist)
                         continue;
 

@@ -235,13 +235,13 @@ namespace ColorTwist
         public ColoredPlatform GetNextColoredPlatform()
         {
             var next = NextPlatform;
-            var nextTwoTwistColor = next as ColoredPlatform;
-            while (nextTwoTwistColor == null && next.NextPlatform != null)
+            var nextColored = next as ColoredPlatform;
+            while (nextColored == null && next.NextPlatform != null)
             {
                 next = next.NextPlatform;
-                nextTwoTwistColor = next as ColoredPlatform;
+                nextColored = next as ColoredPlatform;
             }
-            return nextTwoTwistColor;
+            return nextColored;
         }
 
         private void InitCubeTexture(bool isTurnPlatform)
@@ -355,10 +355,10 @@ namespace ColorTwist
 	        return color;
 	    }
 
-	    public void SetMaterial(Material blankBplatformSpecialMat)
+	    public void SetMaterial(Material blankPlatformSpecialMat)
 	    {
 	        TargetTransform.LookAt(TargetTransform.position + Vector3.forward * 10, Vector3.up);
-	        PlatformRenderer.material = blankBplatformSpecialMat;
+	        PlatformRenderer.material = blankPlatformSpecialMat;
 
 	    }
 	}

@@ -232,8 +232,6 @@ namespace ColorTwist {
 		}
 
 		protected void Start() {
-			bool bIsFisrtRun = true;
-
 			// The first Start after launch sees null and stores true. Every later Start stores
 			// false, so the dispatch guarded below runs once per app life.
 			s_IsFirstRun = s_IsFirstRun == null ? true : false;
@@ -283,7 +281,7 @@ namespace ColorTwist {
 			initDOTween();
 			SetCharacter(StorageManager.StorageData.SelectedCharacter);
 
-			if (s_IsFirstRun == bIsFisrtRun) //Run only once per app life
+			if (s_IsFirstRun == true) //Run only once per app life
 				SignalProvider.OnApplicationLoaded.Dispatch();
 
 			SignalProvider.OnGameStart.Dispatch();
@@ -322,8 +320,8 @@ namespace ColorTwist {
 			}
 
 			//Cleaning old platforms
-			foreach (Transform i_Platform in PlatformsTrashParent) {
-				Destroy(i_Platform.gameObject, 2f);
+			foreach (Transform platform in PlatformsTrashParent) {
+				Destroy(platform.gameObject, 2f);
 			}
 		}
 
@@ -365,14 +363,14 @@ namespace ColorTwist {
 			if (_lastContactedPlatform == null)
 				_lastContactedPlatform = ActivePlatforms.Peek();
 
-			bool flag = false;
+			bool isAfterLastContacted = false;
 
 			// Only platforms after the last contacted one qualify. The first unlocked rotatable
 			// one in spawn order wins. If the contacted platform is no longer queued, the result
 			// is null.
 			foreach (Platform platform in ActivePlatforms) {
-				if (!flag) {
-					flag = platform.Id == _lastContactedPlatform.Id;
+				if (!isAfterLastContacted) {
+					isAfterLastContacted = platform.Id == _lastContactedPlatform.Id;
 					continue;
 				} else if (platform.IsRotatable && platform.IsRotatableLocked == false) {
 					return platform;
@@ -396,9 +394,9 @@ namespace ColorTwist {
 			foreach (Platform platform in ActivePlatforms) {
 				if (platform.IsRotatable) {
 					Vector2 platformPosition = Camera.main.WorldToScreenPoint(platform.transform.position);
-					float i_distance = Vector2.Distance(i_TapPosition, platformPosition);
-					if (i_distance <= min_distance) {
-						min_distance = i_distance;
+					float distance = Vector2.Distance(i_TapPosition, platformPosition);
+					if (distance <= min_distance) {
+						min_distance = distance;
 						result = platform;
 					}
 				}
@@ -521,9 +519,9 @@ namespace ColorTwist {
 			if (ActivePlatforms == null || ActivePlatforms.Count == 0)
 				return null;
 
-			foreach (Platform i_platform in ActivePlatforms) {
-				if (i_platform.PathIdx == pathIdx)
-					return i_platform;
+			foreach (Platform platform in ActivePlatforms) {
+				if (platform.PathIdx == pathIdx)
+					return platform;
 			}
 
 			return null;
