@@ -440,7 +440,7 @@ namespace ColorTwist {
 				if (i_NextPlatform.IsColored) {
 					_GameManagerGUI.Instance.TutorialController.Open("COLOR CUBE", "Tap to rotate cube to match your color", new Color(1f, 0.95686275f, 0.6117647f));
 					TutorialPanel.DOLocalMoveY(240, 1.0f);
-					TutorialPanel.DOPunchRotation(new Vector3(2f, 1f, 1f), 1f, kPreStepBaseMin, 1f);
+					TutorialPanel.DOPunchRotation(new Vector3(2f, 1f, 1f), 1f, 10, 1f);
 					TutorialTapCounter++;
 					// The colour tutorial closes only once the cube shows the runner's colour, and
 					// never on the first tap.
@@ -455,7 +455,7 @@ namespace ColorTwist {
 
 				if (i_NextPlatform.IsPowerUpCube) {
 					TutorialPanel.DOLocalMoveY(240, 1.0f);
-					TutorialPanel.DOPunchRotation(new Vector3(2f, 1f, 1f), 1f, kPreStepBaseMin, 1f);
+					TutorialPanel.DOPunchRotation(new Vector3(2f, 1f, 1f), 1f, 10, 1f);
 
 					// The power-up shown depends on the side's rotation. Any other angle opens no
 					// text.
