@@ -50,7 +50,7 @@ namespace ColorTwist
         {
             if (ParticleDestruction != null)
             {
-                ParticleSystem ps = (ParticleSystem)Instantiate(ParticleDestruction, transform.position, Quaternion.identity);
+                ParticleSystem ps = Instantiate(ParticleDestruction, transform.position, Quaternion.identity);
                 GetComponentInChildren<MeshExploder>().Explode();
                 Destroy(ps.gameObject, 2.5f);
             }

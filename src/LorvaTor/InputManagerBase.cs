@@ -171,7 +171,7 @@ namespace LorvaTor
 					// second drives drag events.
 					m_DraggedVector = (Vector2)Input.mousePosition - m_MouseDownPos;
 					m_DeltaDragVector = (Vector2)Input.mousePosition - m_MouseLastPos;
-					m_MouseLastPos = (Vector2)Input.mousePosition;
+					m_MouseLastPos = Input.mousePosition;
 
 					// With ResetDragIfIdle, any frame moving at least MinDistanceToDeltaDrag
 					// starts a drag, and staying still longer than TimeToPressAfterDrag turns it

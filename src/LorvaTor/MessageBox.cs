@@ -178,7 +178,7 @@ namespace LorvaTor
         {
             if (!m_IsAvailable)
             {
-                yield return new WaitUntil(() => { bool a = true; return m_IsAvailable == a; });
+                yield return new WaitUntil(() => m_IsAvailable);
             }
 
             m_IsAvailable = false;

@@ -47,7 +47,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					ax = m12 < 0f ? (float)Math.PI / 2f : -(float)Math.PI / 2f;
+					ax = m12 < 0f ? Mathf.PI / 2f : -Mathf.PI / 2f;
 					ay = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
 					az = 0f;
 				}
