@@ -89,7 +89,7 @@ public class ButtonBehaviour : SerializedMonoBehaviour
             this.m_Text.text = name;
             this.name = name;
             removeClickListener ();
-            // Every parameter is passed as null, so value-type parameters fail at invoke time.
+            // Every parameter is passed as null, so value-type parameters get their default value.
             this.m_PrevButtonEvent = () => m.Invoke (this, new object [m.GetParameters().Length]);
             this.m_Button.onClick.AddListener(this.m_PrevButtonEvent);
         }

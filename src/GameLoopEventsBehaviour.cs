@@ -19,7 +19,7 @@ public class GameLoopEventsBehaviour : ButtonBehaviour, IGameLoopEvents
 		}
 		
 		/// <summary>
-		/// Picked from a button, the mode argument arrives as null and fails to convert.
+		/// Picked from a button, the mode argument arrives as null and becomes the default eGameMode.
 		/// </summary>
 		public void OnGame_ModeSelection(eGameMode i_GameMode)
 		{

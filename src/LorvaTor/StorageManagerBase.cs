@@ -12,7 +12,7 @@ namespace LorvaTor
 
 	#region Properties
 
-		private const string	s_FileName = "SavedGame.es3";
+		private const string	k_FileName = "SavedGame.es3";
 		/// <summary>
 		/// Shared by all instances so every save and load goes through one cached file object.
 		/// </summary>
@@ -97,7 +97,7 @@ namespace LorvaTor
 
 			if (s_file == null)
 			{
-				s_file = new ES3File(s_FileName);
+				s_file = new ES3File(k_FileName);
 			}
 
 			// Reading StorageData here may itself trigger a Load if nothing was loaded yet.
@@ -110,7 +110,7 @@ namespace LorvaTor
 		{
 			if (s_file == null)
 			{
-				s_file = new ES3File(s_FileName);
+				s_file = new ES3File(k_FileName);
 			}
 
 			// A missing key yields a fresh StorageData, so a first launch starts from defaults.
@@ -134,7 +134,7 @@ namespace LorvaTor
 	    {
 			// The cached file and in-memory data go too, so a later save does not write the old
 			// values back.
-			System.IO.File.Delete (System.IO.Path.Combine (Application.persistentDataPath, s_FileName));
+			System.IO.File.Delete (System.IO.Path.Combine (Application.persistentDataPath, k_FileName));
 			s_file = null;
 			m_StorageData = null;
 	    }
