@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-using LorvaTor.GameAnalyticsSDK;
+using GameAnalyticsSDK;
 using Sirenix.Utilities;
 using Random = UnityEngine.Random;
 

@@ -1,4 +1,4 @@
-using LorvaTor.GameAnalyticsSDK;
+using GameAnalyticsSDK;
 
 namespace LorvaTor
 {

@@ -1,6 +1,7 @@
+// Stand-in for the GameAnalytics SDK, GameAnalyticsSDK (not its maker's code): every event goes to the log.
 using UnityEngine;
 
-namespace LorvaTor.GameAnalyticsSDK
+namespace GameAnalyticsSDK
 {
 	public enum GAProgressionStatus
 	{
@@ -9,9 +10,6 @@ namespace LorvaTor.GameAnalyticsSDK
 		Fail
 	}
 
-	/// <summary>
-	/// The analytics back end AnalyticsManagerBase reports to; here every event goes to the log.
-	/// </summary>
 	public static class GameAnalytics
 	{
 		public static void NewDesignEvent(string i_EventId, float i_Value)
