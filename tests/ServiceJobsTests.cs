@@ -19,7 +19,7 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>
-/// The services' jobs (S1-S6 of JOBS.md) through their stand-ins, and the rules they rest on: purchase
+/// The services' jobs (S1-S6) through their stand-ins, and the rules they rest on: purchase
 /// routing and restore mode, the ads' remote-settings gates, no-fill logging, the reward-video order.
 /// </summary>
 public class ServiceJobsTests

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Framework jobs F8 to F14 and the rules they rest on.</summary>
-public class FrameworkJobs2Tests
+public class FrameworkJobsF8ToF14Tests
 {
 	/// <summary>An attacher like the scene's own, writing down the game-loop and level events it gets.</summary>
 	private class Recorder : LifeCycleAttacher, IGameLoopEvents, ILevelEvents
